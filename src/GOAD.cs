@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 using SimpleJSON;
 using GoogleMobileAds.Api;
 

@@ -1,8 +1,5 @@
-using Facebook.Unity;
-using Stores;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.Purchasing;
 using UnityEngine.Events;
 
@@ -51,7 +48,7 @@ public partial class ShopItemUI : GameUI {
             obj.PlayForward();
         }
 		if(PersistenData.GetAdventureStarCount(0)>0)
-			IxleNexJUCall.GetInstance().showads("gameininline","ShopItemUI ShowShop");
+			PRISATORGameJUCall.GetInstance().showads("gameininline","ShopItemUI ShowShop");
     }
 
     public void HideShop()
@@ -355,6 +352,16 @@ public partial class ShopItemUI : GameUI {
         groupBuy.SetActive(true);
         groupUse.SetActive(false);
         lbAmount.text = showingPowerUp.Amount + "";
+    }
+
+    void ShowPrices(int coin, int inapp)
+    {
+        lbCoin.text = coin + "";
+        lbInapp.text = inapp + "";
+        buttonCoin.SetActive(coin > 0);
+        buttonInapp.SetActive(inapp > 0);
+        gridBuy.Reposition();
+        OnCoinChange(PersistenData.Coin);
     }
 
     public void UpgradeWeapon()

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class Adventure
+{
+    public int requiredStars;
+    public int levelCount;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class DailyMission
+{
+    public string desc;
+    public int reward;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DailyMissionController : MonoBehaviour
+{
+    public DailyMission[] todayMissions;
+}
