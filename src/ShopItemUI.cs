@@ -291,7 +291,7 @@ public partial class ShopItemUI : GameUI {
             PersistenData.Coin += 250;
         });
 
-        FindObjectOfType<GOAD>().ShowRewarded(onEarnRewardSuccess, null);
+        FindObjectOfType<GOAD>().ShowRewarded(onEarnRewardSuccess, new UnityEvent());
     }
 
     public void BuyWithCoin()

@@ -147,6 +147,10 @@ public class Jobs
         Scene.Click("ShopItemUI BuyWithCoin");
         Assert.False(PersistenData.checkHasItem("Weapon1"));
         Assert.Equal(Color.grey, shop.buttonCoin.GetComponent<UISprite>().color);
+        PRISATORGameJUCall.GetInstance().videoWatched = false;
+        Scene.Click("ShopItemUI WatchVideoGet250Coins");
+        Assert.Equal(0, PersistenData.Coin);
+        PRISATORGameJUCall.GetInstance().videoWatched = true;
         Scene.Click("ShopItemUI WatchVideoGet250Coins");
         Assert.Equal(250, PersistenData.Coin);
         Assert.Equal(new Color32(38, 147, 40, 255), shop.buttonCoin.GetComponent<UISprite>().color);
