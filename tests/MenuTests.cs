@@ -7,12 +7,12 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // One class, so the tests run one at a time.
-public class Jobs
+public class MenuTests
 {
     StringWriter output = new StringWriter();
     ShopItemUI shop;
 
-    public Jobs()
+    public MenuTests()
     {
         PlayerPrefs.DeleteAll();
         PRISATORGameJUCall.GetInstance().videoWatched = true;
